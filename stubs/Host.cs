@@ -18,6 +18,8 @@ namespace UnityEngine {
         static HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
         static List<(MonoBehaviour owner, double at, int frame, Action run)> timers = new List<(MonoBehaviour, double, int, Action)>();
         static int frame;
+        // Frame times add up with rounding; a wait is over when this close to its end.
+        const double Slack = 1e-4;
 
         // A fresh world: no objects, time zero, the given scene active.
         public static void Begin(string[] buildOrder, string startScene) {
@@ -43,18 +45,16 @@ namespace UnityEngine {
         // GetKeyDown answers true during the next frame.
         public static void Press(KeyCode key) => pressed.Add(key);
 
-        public static void Collide(GameObject a, GameObject b) {
-            SendAll(a, "OnCollisionEnter2D", new Collision2D { gameObject = b });
-            SendAll(b, "OnCollisionEnter2D", new Collision2D { gameObject = a });
-        }
+        public static void Collide(GameObject a, GameObject b) => Contact(a, b, "OnCollisionEnter2D", g => new Collision2D { gameObject = g });
 
-        public static void Enter(GameObject a, GameObject b) => Trigger(a, b, "OnTriggerEnter2D");
+        public static void Enter(GameObject a, GameObject b) => Contact(a, b, "OnTriggerEnter2D", g => g.GetComponent<Collider2D>());
 
-        public static void Exit(GameObject a, GameObject b) => Trigger(a, b, "OnTriggerExit2D");
+        public static void Exit(GameObject a, GameObject b) => Contact(a, b, "OnTriggerExit2D", g => g.GetComponent<Collider2D>());
 
-        static void Trigger(GameObject a, GameObject b, string message) {
-            SendAll(a, message, b.GetComponent<Collider2D>());
-            SendAll(b, message, a.GetComponent<Collider2D>());
+        // Both objects' behaviours get the message about the other.
+        static void Contact(GameObject a, GameObject b, string message, Func<GameObject, object> about) {
+            foreach (var behaviour in a.components.OfType<MonoBehaviour>().ToList()) Send(behaviour, message, about(b));
+            foreach (var behaviour in b.components.OfType<MonoBehaviour>().ToList()) Send(behaviour, message, about(a));
         }
 
         // One frame: Start on new behaviours, FixedUpdate and Update on all, then the timers that are due, then removals.
@@ -70,17 +70,17 @@ namespace UnityEngine {
             }
             foreach (var b in live) Send(b, "FixedUpdate");
             foreach (var b in live) Send(b, "Update");
-            Predicate<(MonoBehaviour owner, double at, int frame, Action run)> due = t => t.at <= now && t.frame < frame;
+            Predicate<(MonoBehaviour owner, double at, int frame, Action run)> due = t => t.at <= now + Slack && t.frame < frame;
             var ready = timers.FindAll(due);
             timers.RemoveAll(due);
             foreach (var t in ready) {
                 if (objects.Contains(t.owner.gameObject)) t.run();
             }
-            objects.RemoveAll(g => g.removeAt <= now);
+            objects.RemoveAll(g => g.removeAt <= now + Slack);
         }
 
-        public static void Run(float seconds, float dt = 0.02f) {
-            for (int i = (int)Math.Round(seconds / dt); i > 0; i--) Step(dt);
+        public static void Run(float seconds) {
+            for (int i = (int)Math.Round(seconds / 0.02f); i > 0; i--) Step();
         }
 
         internal static void Schedule(MonoBehaviour owner, float delay, Action run) => timers.Add((owner, now + delay, frame, run));
@@ -89,10 +89,6 @@ namespace UnityEngine {
         internal static void Send(MonoBehaviour b, string message, params object[] args) {
             b.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 ?.Invoke(b, BindingFlags.DoNotWrapExceptions, null, args, null);
-        }
-
-        static void SendAll(GameObject g, string message, object arg) {
-            foreach (var b in g.components.OfType<MonoBehaviour>().ToList()) Send(b, message, arg);
         }
     }
 }
@@ -111,7 +107,7 @@ namespace UnityEngine.SceneManagement {
 
         public static void LoadScene(int sceneBuildIndex) {
             if (sceneBuildIndex < 0 || sceneBuildIndex >= Host.scenes.Length) {
-                Debug.Log("Scene is not in the build order: " + sceneBuildIndex);
+                Debug.Log("No such scene in the build order");
                 return;
             }
             Host.scene = sceneBuildIndex;

@@ -16,7 +16,6 @@ namespace UnityEngine {
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             copy.transform.parent = parent;
-            copy.transform.localScale = original.transform.localScale;
             foreach (var c in original.components) {
                 if (!(c is Transform)) copy.Attach(c.Copy());
             }
