@@ -137,8 +137,8 @@ public class Player : MonoBehaviour {
         }
 
 
-        // Checked every frame; the lose scene loads when health reaches exactly zero.
-        if (health == 0)
+        // Checked every frame; the lose scene loads when health reaches zero or below.
+        if (health <= 0)
         {
             levelManager.LoadLevel("03b Lose Screen");
         }

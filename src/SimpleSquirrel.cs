@@ -24,9 +24,8 @@ public class SimpleSquirrel : MonoBehaviour {
         // MovementRoutine.
         squirrelRigidbody.velocity = new Vector2(walkingSpeed * (lookingRight ? 1 : -1) , squirrelRigidbody.velocity.y);
 
-        // Reaches zero only from a whole-number starting health, since each hit subtracts exactly
-        // one.
-        if(health == 0)
+        // Several hits between frames or a fractional starting health can pass zero.
+        if(health <= 0)
         {
             Destroy(gameObject);
         }

@@ -103,6 +103,7 @@ public class JobTests {
         Assert.Equal("Health: 2", level.healthDisplay.GetComponent<Text>().text);
         Host.Collide(level.player, level.hazard);
         Host.Collide(level.player, level.hazard);
+        Host.Collide(level.player, level.hazard);
         Host.Step();
         Assert.Equal("03b Lose Screen", Scene);
     }
@@ -187,7 +188,9 @@ public class JobTests {
     public void SquirrelWalksBothWaysAndDiesOfNotes() {
         var level = Play();
         var body = level.squirrel.GetComponent<Rigidbody2D>();
-        var sprite = level.squirrel.GetComponent<SimpleSquirrel>().container.transform;
+        var squirrel = level.squirrel.GetComponent<SimpleSquirrel>();
+        var sprite = squirrel.container.transform;
+        squirrel.health = 1.5f;
         foreach (var (seconds, speed) in new[] { (0f, 2f), (2.02f, -2f), (2f, 2f) }) {
             Host.Run(seconds);
             Assert.Equal((speed, -speed / 2), (body.velocity.x, sprite.localScale.x));
