@@ -19,9 +19,8 @@ public class BrokenBranch: MonoBehaviour {
     }
 
     void OnCollisionEnter2D(Collision2D collision) {
-        if (collision.gameObject.tag == "Player") {
-            // Each player contact schedules another Break, so several landings within breakTimer
-            // queue several breaks and respawns.
+        if (collision.gameObject.tag == "Player" && !IsInvoking("Break")) {
+            // A landing while a Break is already waiting schedules no other.
             Invoke("Break", breakTimer);
         }
     }

@@ -16,7 +16,7 @@ namespace UnityEngine {
         internal static HashSet<KeyCode> down = new HashSet<KeyCode>();
         static HashSet<KeyCode> pressed = new HashSet<KeyCode>();
         static HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
-        static List<(MonoBehaviour owner, double at, int frame, Action run)> timers = new List<(MonoBehaviour, double, int, Action)>();
+        static List<(MonoBehaviour owner, double at, int frame, Action run, string name)> timers = new List<(MonoBehaviour, double, int, Action, string)>();
         static int frame;
         // Frame times add up with rounding; a wait is over when this close to its end.
         const double Slack = 1e-4;
@@ -70,7 +70,7 @@ namespace UnityEngine {
             }
             foreach (var b in live) Send(b, "FixedUpdate");
             foreach (var b in live) Send(b, "Update");
-            Predicate<(MonoBehaviour owner, double at, int frame, Action run)> due = t => t.at <= now + Slack && t.frame < frame;
+            Predicate<(MonoBehaviour owner, double at, int frame, Action run, string name)> due = t => t.at <= now + Slack && t.frame < frame;
             var ready = timers.FindAll(due);
             timers.RemoveAll(due);
             foreach (var t in ready) {
@@ -83,7 +83,9 @@ namespace UnityEngine {
             for (int i = (int)Math.Round(seconds / 0.02f); i > 0; i--) Step();
         }
 
-        internal static void Schedule(MonoBehaviour owner, float delay, Action run) => timers.Add((owner, now + delay, frame, run));
+        internal static void Schedule(MonoBehaviour owner, float delay, Action run, string name = null) => timers.Add((owner, now + delay, frame, run, name));
+
+        internal static bool Pending(MonoBehaviour owner, string name) => timers.Exists(t => t.owner == owner && t.name == name);
 
         // Message methods are private, so they are found by name.
         internal static void Send(MonoBehaviour b, string message, params object[] args) {

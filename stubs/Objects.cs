@@ -78,7 +78,9 @@ namespace UnityEngine {
     }
 
     public class MonoBehaviour : Component {
-        public void Invoke(string methodName, float time) => Host.Schedule(this, time, () => Host.Send(this, methodName));
+        public void Invoke(string methodName, float time) => Host.Schedule(this, time, () => Host.Send(this, methodName), methodName);
+
+        public bool IsInvoking(string methodName) => Host.Pending(this, methodName);
 
         // Runs to the first yield now; WaitForSeconds resumes it that much later, anything else next frame.
         public void StartCoroutine(IEnumerator routine) {
