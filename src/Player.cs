@@ -10,7 +10,7 @@ public class Player : MonoBehaviour {
     public event GoalHandler OpenGoal;
     public event KillHandler OnKill;
     public event WinHandler OnWin;
-    public event WinHandler OnTutorialWin;
+    public event TutorialWinHandler OnTutorialWin;
 
     [Header("Game")]
     public float runningSpeed;
